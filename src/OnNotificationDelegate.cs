@@ -1,0 +1,4 @@
+/// <summary>
+/// Core notification delegate.
+/// </summary>
+public delegate void OnNotificationDelegate(Notification note);
