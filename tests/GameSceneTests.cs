@@ -36,7 +36,7 @@ public class GameSceneTests : SceneTest
 		List<Transform> first = Buildings();
 		Assert.Equal(new[] { 0, 0, 43.5f, 43.5f, 87, 87 }, first.Select(b => b.position.z));
 		Assert.Equal(new[] { -9f, 9, -9, 9, -9, 9 }, first.Select(b => b.Cast<Transform>().First().position.x));
-		Assert.All(first.Where((b, i) => i % 2 == 1), b => Assert.Equal(b.GetComponent<BuildingMovement>().IsRight, true));
+		Assert.All(first.Where((b, i) => i % 2 == 1), b => Assert.True(b.GetComponent<BuildingMovement>().IsRight));
 
 		float[] start = first.Select(b => b.position.z).ToArray();
 		Run(1);
@@ -123,9 +123,9 @@ public class GameSceneTests : SceneTest
 		Hit(true);
 		Assert.Equal(75, scene.Player.PlayerLife);
 		Assert.Equal((1, 1, 25), (damage.Count, back.Count, ((IntNotification)back[0]).varInt));
-		Assert.True(scene.Enemy.rigidbody.velocity.x > 0);
 		Assert.All(wheels, w => Assert.True(w.GetBool("hitEnemy")));
 		Run(1.9f);
+		Assert.True(scene.Enemy.transform.position.x > 0);
 		Assert.All(wheels, w => Assert.True(w.GetBool("hitEnemy")));
 		Run(0.2f);
 		Assert.All(wheels, w => Assert.False(w.GetBool("hitEnemy")));
@@ -142,8 +142,9 @@ public class GameSceneTests : SceneTest
 		Assert.Equal(-10, scene.Player.PlayerLife);
 		Assert.Single(destroyed);
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
-		Assert.True(scene.Enemy.rigidbody.velocity.y > 0);
 		Assert.False(scene.Player.audio.isPlaying);
+		Run(Frame);
+		Assert.True(scene.Enemy.transform.position.y > 0);
 
 		Post(new Notification(NotificationType.OnPressedPlayAgain));
 		Assert.Equal(100, scene.Player.PlayerLife);

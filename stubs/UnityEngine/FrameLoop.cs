@@ -35,7 +35,7 @@ namespace UnityEngine
 			Time.deltaTime = seconds;
 			Time.time += seconds;
 			List<Component> live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
-			foreach (Component component in live.Where(c => !c.started))
+			foreach (Component component in live.Where(c => !c.started && c.gameObject.activeInHierarchy))
 			{
 				if (!component.enableSent)
 				{

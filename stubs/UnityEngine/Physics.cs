@@ -24,8 +24,9 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints;
 		public bool isKinematic;
 		public bool useGravity = true;
-		private Vector3 acceleration;
+		private Vector3 acceleration, push;
 
+		/// <summary>Applied at the next physics step, after FixedUpdate.</summary>
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (mode == ForceMode.Acceleration)
@@ -34,7 +35,7 @@ namespace UnityEngine
 			}
 			else
 			{
-				velocity += force * (1 / mass);
+				push += force * (1 / mass);
 			}
 		}
 
@@ -43,14 +44,14 @@ namespace UnityEngine
 		{
 			if (!isKinematic)
 			{
-				velocity += (acceleration + (useGravity ? new Vector3(0, -9.81f, 0) : Vector3.zero)) * seconds;
+				velocity += push + (acceleration + (useGravity ? new Vector3(0, -9.81f, 0) : Vector3.zero)) * seconds;
 				velocity *= Mathf.Clamp(1 - drag * seconds, 0, 1);
 				velocity.x *= Free(RigidbodyConstraints.FreezePositionX);
 				velocity.y *= Free(RigidbodyConstraints.FreezePositionY);
 				velocity.z *= Free(RigidbodyConstraints.FreezePositionZ);
 				transform.position += velocity * seconds;
 			}
-			acceleration = Vector3.zero;
+			acceleration = push = Vector3.zero;
 		}
 
 		float Free(RigidbodyConstraints axis)
