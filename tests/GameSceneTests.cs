@@ -22,13 +22,6 @@ public class GameSceneTests : SceneTest
 		get { return scene.Pool.BuildingsActualSpeed[SingletonPlayerPref.Instance.PlayerCar]; }
 	}
 
-	void Hit(bool back)
-	{
-		Vector3 normal = back ? new Vector3(0, 0, -1) : new Vector3(1, 0, 0);
-		ContactPoint contact = new ContactPoint { point = scene.Player.transform.position - normal, normal = normal };
-		scene.Player.SendMessage("OnCollisionEnter", new Collision { gameObject = scene.Enemy.gameObject, contacts = new[] { contact } });
-	}
-
 	[Fact]
 	public void Buildings_start_in_pairs_scroll_and_keep_the_road_filled()
 	{
@@ -120,7 +113,7 @@ public class GameSceneTests : SceneTest
 		Run(2.1f);
 		Animator[] wheels = scene.Player.GetComponentsInChildren<Animator>();
 
-		Hit(true);
+		scene.Collide(true);
 		Assert.Equal(75, scene.Player.PlayerLife);
 		Assert.Equal((1, 1, 25), (damage.Count, back.Count, ((IntNotification)back[0]).varInt));
 		Assert.All(wheels, w => Assert.True(w.GetBool("hitEnemy")));
@@ -130,15 +123,15 @@ public class GameSceneTests : SceneTest
 		Run(0.2f);
 		Assert.All(wheels, w => Assert.False(w.GetBool("hitEnemy")));
 
-		Hit(false);
+		scene.Collide(false);
 		Assert.Equal(65, scene.Player.PlayerLife);
 		Assert.Equal((2, 1, 10), (damage.Count, side.Count, ((IntNotification)side[0]).varInt));
 
-		Hit(true);
-		Hit(true);
+		scene.Collide(true);
+		scene.Collide(true);
 		Assert.Empty(destroyed);
-		Hit(true);
-		Hit(true);
+		scene.Collide(true);
+		scene.Collide(true);
 		Assert.Equal(-10, scene.Player.PlayerLife);
 		Assert.Single(destroyed);
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
@@ -21,10 +20,7 @@ public abstract class SceneTest
 
 	protected static void Run(float seconds)
 	{
-		for (int frames = (int)Math.Round(seconds / Frame); frames > 0; frames--)
-		{
-			FrameLoop.Step(Frame);
-		}
+		Build.Run(seconds);
 	}
 
 	/// <summary>Runs frames until every coroutine has ended, as the host does while it waits for a download.</summary>

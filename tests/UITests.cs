@@ -20,31 +20,24 @@ public class UITests : SceneTest
 		counter = Build.Part("Label", preview.Panel, Vector3.zero).AddComponent<UpdateCounter>();
 	}
 
-	int Click(string arrow)
-	{
-		UICamera.currentTouch.current = GameObject.Find(arrow);
-		preview.Select.SendMessage("OnClick");
-		return System.Array.FindIndex(preview.Select.Features, panel => panel.activeSelf);
-	}
-
 	[Fact]
 	public void Car_selection_wraps_ignores_clicks_while_the_camera_moves_and_refreshes_the_panel()
 	{
 		Run(Frame);
-		Assert.Equal(1, Click("NextCar"));
+		Assert.Equal(1, preview.Click("NextCar"));
 		Assert.Equal(new[] { false, true, false, false }, preview.Select.Go_Lock.Select(o => o.activeSelf));
 		Assert.Equal(80, preview.Select.Features[1].GetComponent<UITexture>().height);
 		Assert.Equal(3, counter.updates);
-		Assert.Equal(1, Click("NextCar"));
+		Assert.Equal(1, preview.Click("NextCar"));
 
 		Run(0.6f);
 		Assert.Equal(new Vector3(2.6f, 1.5f, -6).ToString(), preview.Select.transform.position.ToString());
-		Assert.Equal(0, Click("PreviousCar"));
+		Assert.Equal(0, preview.Click("PreviousCar"));
 		Run(0.6f);
-		Assert.Equal(3, Click("PreviousCar"));
+		Assert.Equal(3, preview.Click("PreviousCar"));
 		Run(0.6f);
 		Assert.Equal(8.6f, preview.Select.transform.position.x, 4);
-		Assert.Equal(0, Click("NextCar"));
+		Assert.Equal(0, preview.Click("NextCar"));
 	}
 
 	[Fact]

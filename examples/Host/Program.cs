@@ -7,7 +7,6 @@ using System.IO;
 using System.Threading;
 using UnityEngine;
 
-const float Frame = 1 / 60f;
 const string Usage = "commands: run SECONDS | tilt X | touch | release | speedup N | hit back | hit side | again | next | prev | promo top|mid|bot | ask | yes | no | quit";
 
 if (Environment.GetEnvironmentVariable("PARSE_DATA") == null)
@@ -24,7 +23,7 @@ NotificationCenter.defaultCenter.addListener(note => Console.WriteLine("intro do
 // The cross-promotion fetch runs in a coroutine; frames go on, in about real time, until it ends.
 do
 {
-	FrameLoop.Step(Frame);
+	FrameLoop.Step(1 / 60f);
 	Thread.Sleep(10);
 }
 while (FrameLoop.RunningCoroutines > 0);
@@ -45,7 +44,7 @@ while ((line = Console.ReadLine()) != null)
 	}
 	else if (command == "run" && value >= 0)
 	{
-		Run(value);
+		Build.Run(value);
 		Transform player = game.Player.transform;
 		GameObject enemy = game.Enemy.gameObject;
 		Console.WriteLine(FormattableString.Invariant($"t={Time.time:F2} player x={player.position.x:F2} life={game.Player.PlayerLife} road={game.Pool.BuildingsActualSpeed[prefs.PlayerCar]:F2} ")
@@ -75,9 +74,7 @@ while ((line = Console.ReadLine()) != null)
 			Console.WriteLine("no contact: " + (game.Player.collider.enabled ? "the enemy is off the road" : "the player cannot be hit yet"));
 			continue;
 		}
-		Vector3 normal = argument == "back" ? new Vector3(0, 0, -1) : new Vector3(1, 0, 0);
-		ContactPoint contact = new ContactPoint { point = game.Player.transform.position - normal, normal = normal };
-		game.Player.SendMessage("OnCollisionEnter", new Collision { gameObject = game.Enemy.gameObject, contacts = new[] { contact } });
+		game.Collide(argument == "back");
 		Console.WriteLine("hit from the " + argument + ": life " + game.Player.PlayerLife);
 	}
 	else if (command == "again")
@@ -87,10 +84,8 @@ while ((line = Console.ReadLine()) != null)
 	}
 	else if (command == "next" || command == "prev")
 	{
-		UICamera.currentTouch.current = GameObject.Find(command == "next" ? "NextCar" : "PreviousCar");
-		preview.Select.SendMessage("OnClick");
-		Run(0.6f);
-		int car = Array.FindIndex(preview.Select.Features, panel => panel.activeSelf);
+		int car = preview.Click(command == "next" ? "NextCar" : "PreviousCar");
+		Build.Run(0.6f);
 		Console.WriteLine(FormattableString.Invariant($"car {car}, camera x {preview.Select.transform.position.x:F2}"));
 	}
 	else if (command == "promo" && (argument == "top" || argument == "mid" || argument == "bot"))
@@ -109,13 +104,5 @@ while ((line = Console.ReadLine()) != null)
 	else
 	{
 		Console.WriteLine(command == "yes" || command == "no" ? "no dialog is open" : Usage);
-	}
-}
-
-static void Run(float seconds)
-{
-	for (int frames = (int)Math.Round(seconds / Frame); frames > 0; frames--)
-	{
-		FrameLoop.Step(Frame);
 	}
 }

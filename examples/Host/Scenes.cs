@@ -18,6 +18,15 @@ public static class Build
 		prefab.SetActive(false);
 		return prefab;
 	}
+
+	/// <summary>Runs frames of 1/60 s for about that many seconds.</summary>
+	public static void Run(float seconds)
+	{
+		for (int frames = (int)System.Math.Round(seconds * 60); frames > 0; frames--)
+		{
+			FrameLoop.Step(1 / 60f);
+		}
+	}
 }
 
 /// <summary>The road: the building pool, the player's car, one enemy car and the background truck.</summary>
@@ -89,6 +98,14 @@ public class GameScene
 		Truck.limitX = 30;
 		Truck.transform.position = new Vector3(-30, 0, 60);
 	}
+
+	/// <summary>The enemy collides with the player, as Unity's physics reports it: a contact whose normal points back, or to the side.</summary>
+	public void Collide(bool back)
+	{
+		Vector3 normal = back ? new Vector3(0, 0, -1) : new Vector3(1, 0, 0);
+		ContactPoint contact = new ContactPoint { point = Player.transform.position - normal, normal = normal };
+		Player.SendMessage("OnCollisionEnter", new Collision { gameObject = Enemy.gameObject, contacts = new[] { contact } });
+	}
 }
 
 /// <summary>The car-selection preview: four cars, each with a features panel and a buy or go panel, under one NGUI panel.</summary>
@@ -122,6 +139,14 @@ public class PreviewScene
 			Select.Features[i].SetActive(i == 0);
 			Select.Go_Lock[i].SetActive(i == 0);
 		}
+	}
+
+	/// <summary>A click on an arrow, delivered as NGUI does; gives the car whose panels are then shown.</summary>
+	public int Click(string arrow)
+	{
+		UICamera.currentTouch.current = GameObject.Find(arrow);
+		Select.SendMessage("OnClick");
+		return System.Array.FindIndex(Select.Features, panel => panel.activeSelf);
 	}
 }
 
