@@ -2,8 +2,10 @@
 // through the engine stand-in, and turns typed commands into what the device, NGUI and Unity's
 // physics would deliver.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -30,6 +32,7 @@ while (FrameLoop.RunningCoroutines > 0);
 SingletonPlayerPref prefs = SingletonPlayerPref.Instance;
 Console.WriteLine("cross-promotion " + (promo.Promo.crossPromotion.enabled ? "shown: " : "hidden: ")
 	+ prefs.NameIconTopCrossPromotion + " | " + prefs.NameIconMidCrossPromotion + " | " + prefs.NameIconBotCrossPromotion);
+PrintCar(Array.FindIndex(preview.Select.Features, panel => panel.activeSelf));
 
 string line;
 while ((line = Console.ReadLine()) != null)
@@ -47,7 +50,14 @@ while ((line = Console.ReadLine()) != null)
 		Build.Run(value);
 		Transform player = game.Player.transform;
 		GameObject enemy = game.Enemy.gameObject;
-		Console.WriteLine(FormattableString.Invariant($"t={Time.time:F2} player x={player.position.x:F2} life={game.Player.PlayerLife} road={game.Pool.BuildingsActualSpeed[prefs.PlayerCar]:F2} ")
+		string wheels = string.Join(",", new[] { "hitEnemy", "Dead" }.Where(name => game.Player.GetComponentsInChildren<Animator>().Any(wheel => wheel.GetBool(name))));
+		// A left and a right building share a row, at the same z.
+		IEnumerable<string> rows = game.Pool.transform.Cast<Transform>().Select(building => building.GetComponent<BuildingMovement>())
+			.Where(building => building != null && building.showing).Select(building => building.transform.position.z)
+			.OrderBy(z => z).Select(z => z.ToString("F1", CultureInfo.InvariantCulture)).Distinct();
+		Console.WriteLine(FormattableString.Invariant($"t={Time.time:F2} player x={player.position.x:F2} z={player.position.z:F2} life={game.Player.PlayerLife} ")
+			+ FormattableString.Invariant($"visible={(game.Player.GetComponent<Renderer>().enabled ? "yes" : "no")} wheels={(wheels == "" ? "-" : wheels)} ")
+			+ FormattableString.Invariant($"road={game.Pool.BuildingsActualSpeed[prefs.PlayerCar]:F2} buildings z={string.Join(",", rows)} ")
 			+ (enemy.activeSelf ? FormattableString.Invariant($"enemy z={enemy.transform.position.z:F2} speed={game.Enemy.FinalSpeed:F2}") : "enemy inactive")
 			+ FormattableString.Invariant($" truck x={game.Truck.transform.position.x:F2} explosion={(GameObject.Find("Explosion(Clone)") != null ? "yes" : "no")}"));
 	}
@@ -86,7 +96,7 @@ while ((line = Console.ReadLine()) != null)
 	{
 		int car = preview.Click(command == "next" ? "NextCar" : "PreviousCar");
 		Build.Run(0.6f);
-		Console.WriteLine(FormattableString.Invariant($"car {car}, camera x {preview.Select.transform.position.x:F2}"));
+		PrintCar(car);
 	}
 	else if (command == "promo" && (argument == "top" || argument == "mid" || argument == "bot"))
 	{
@@ -105,4 +115,10 @@ while ((line = Console.ReadLine()) != null)
 	{
 		Console.WriteLine(command == "yes" || command == "no" ? "no dialog is open" : Usage);
 	}
+}
+
+void PrintCar(int car)
+{
+	UITexture features = preview.Select.Features[car].GetComponent<UITexture>();
+	Console.WriteLine(FormattableString.Invariant($"car {car}, camera x {preview.Select.transform.position.x:F2}, features {features.width}x{features.height}"));
 }
