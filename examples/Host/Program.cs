@@ -32,7 +32,7 @@ while (FrameLoop.RunningCoroutines > 0);
 SingletonPlayerPref prefs = SingletonPlayerPref.Instance;
 Console.WriteLine("cross-promotion " + (promo.Promo.crossPromotion.enabled ? "shown: " : "hidden: ")
 	+ prefs.NameIconTopCrossPromotion + " | " + prefs.NameIconMidCrossPromotion + " | " + prefs.NameIconBotCrossPromotion);
-PrintCar(Array.FindIndex(preview.Select.Features, panel => panel.activeSelf));
+PrintCar(preview.ShownCar);
 
 string line;
 while ((line = Console.ReadLine()) != null)

@@ -141,12 +141,18 @@ public class PreviewScene
 		}
 	}
 
+	/// <summary>The car whose features panel is shown.</summary>
+	public int ShownCar
+	{
+		get { return System.Array.FindIndex(Select.Features, panel => panel.activeSelf); }
+	}
+
 	/// <summary>A click on an arrow, delivered as NGUI does; gives the car whose panels are then shown.</summary>
 	public int Click(string arrow)
 	{
 		UICamera.currentTouch.current = GameObject.Find(arrow);
 		Select.SendMessage("OnClick");
-		return System.Array.FindIndex(Select.Features, panel => panel.activeSelf);
+		return ShownCar;
 	}
 }
 
