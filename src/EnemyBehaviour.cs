@@ -22,6 +22,7 @@ public class EnemyBehaviour : MonoBehaviour
 	private float timeForNormalize;
 	private float timeForSpeed;
 	private float timeForMaxSpeed;
+	private float touchStartSpeed;
 	private bool touchedScreen;
 	private bool CanIncrementSpeed;
 	private bool playerDestroyed;
@@ -113,13 +114,17 @@ public class EnemyBehaviour : MonoBehaviour
 						timeForMaxSpeed = 0;
 					}
 					
+					if (timeForMaxSpeed == 0)
+					{
+						touchStartSpeed = FinalSpeed;
+					}
 					timeForMaxSpeed += Time.deltaTime;
 					
 					if (timeForMaxSpeed < TIME_THRESHOLD)
 					{
-						// Ramps over one second from FinalSpeed to the ceiling, e.g. 10 to 25 at t
-						// = 0.5 gives 17.5.
-						EditableTouchSpeed = Mathf.Lerp(FinalSpeed, MaxSpeedLimiter, timeForMaxSpeed);
+						// Ramps over one second from the speed at the ramp's start to the ceiling, e.g.
+						// 10 to 25 at t = 0.5 gives 17.5.
+						EditableTouchSpeed = Mathf.Lerp(touchStartSpeed, MaxSpeedLimiter, timeForMaxSpeed);
 					}
 					else
 					{

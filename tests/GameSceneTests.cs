@@ -175,8 +175,8 @@ public class GameSceneTests : SceneTest
 		scene.Enemy.transform.position = new Vector3(10, 0, 500);
 		Run(Frame);
 		Post(new BoolNotification(NotificationType.OnTouchedScreen, true));
-		Run(0.1f);
-		Assert.InRange(scene.Enemy.FinalSpeed, 12, 20);
+		Run(0.5f);
+		Assert.InRange(scene.Enemy.FinalSpeed, 17, 18);
 		Run(1);
 		Assert.InRange(scene.Enemy.FinalSpeed, 24.5f, 25);
 		Post(new BoolNotification(NotificationType.OnTouchedScreen, false));
