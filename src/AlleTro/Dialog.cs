@@ -11,7 +11,6 @@ namespace AlleTro
 		/// Starts as a no-op, so completing the dialog with no subscriber does not throw.
 		/// </summary>
 		public System.Action<bool> OnComplete = (a) => {};
-		static System.Action<bool> od;
 
 		public static Dialog Create(string title, string message, string yes, string no)
 		{
