@@ -71,8 +71,8 @@ public class CrossPromotionController : MonoBehaviour
 					SingletonPlayerPref.Instance.CheckTimeCrossPromotion = element.Get<float>("time");
 					
 					// instantiate image from server
-					ParseFile resume_pic = element.Get<ParseFile> ("icon");
-					WWW webResource = new WWW(resume_pic.Url.ToString());
+					ParseFile iconFile = element.Get<ParseFile> ("icon");
+					WWW webResource = new WWW(iconFile.Url.ToString());
 					
 					yield return webResource;
 					
