@@ -70,11 +70,11 @@ public class EnemyBehaviour : MonoBehaviour
 		Vector3 currPos = transform.position;
 		// Ray length is the distance moved since the last clear frame, so a fast car cannot tunnel
 		// through the player.
-		Vector3 s = transform.TransformDirection(Vector3.forward);
-		float d = Vector3.Distance(lastEnemyPos, currPos);
-		if( d > 0)
+		Vector3 direction = transform.TransformDirection(Vector3.forward);
+		float distance = Vector3.Distance(lastEnemyPos, currPos);
+		if( distance > 0)
 		{
-			if (Physics.Raycast(currPos, s, out hit, d))
+			if (Physics.Raycast(currPos, direction, out hit, distance))
 			{
 				if (hit.transform.tag == "Player")
 				{
